@@ -31,6 +31,13 @@ public class UIEventHandler : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// A reply button passes its number, 0 to 2, to the NPC being talked to.
+	/// </summary>
+	public void TalkButton(int num){
+		gMan.closestItem.GetComponent<NPCdialogue>().Talk(num);
+	}
+
+	/// <summary>
 	/// The inventory caps at 9. When it is full, slot 8 is appended to the chest before the swap.
 	/// Appending leaves index num pointing at the same chest item.
 	/// </summary>

@@ -1,0 +1,13 @@
+// The start: the title menu, then one line of input at a time, each followed by what changed on
+// screen. See README.md for the input lines.
+using System;
+using UnityEngine.SceneManagement;
+
+Scenes.Register();
+SceneManager.LoadScene(0);
+Console.Write(Scenes.Changes());
+for (string line; (line = Console.ReadLine()) != null;)
+{
+	Scenes.Command(line);
+	Console.Write(Scenes.Changes());
+}
