@@ -8,6 +8,8 @@ SceneManager.LoadScene(0);
 Console.Write(Scenes.Changes());
 for (string line; (line = Console.ReadLine()) != null;)
 {
-	Scenes.Command(line);
+	// As in Unity, an exception in a script is logged and the game goes on.
+	try { Scenes.Command(line); }
+	catch (Exception e) { Console.WriteLine(e); }
 	Console.Write(Scenes.Changes());
 }

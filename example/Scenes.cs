@@ -319,6 +319,7 @@ public static class Scenes
 		Obj("Wave", null, -32, 0, 0).AddComponent<oceanSwell>().period = 1;
 		GameObject markers = Obj("EditorMarkers");
 		markers.AddComponent<MeshRenderer>();
+		markers.AddComponent<HideOnGameStart>();
 		Obj("Marker", Obj("MarkerGroup", markers.transform).transform).AddComponent<MeshRenderer>();
 		GameObject node = Obj("Node0", null, 10, 0, -15);
 		GameObject nextNode = Obj("Node1", node.transform, 20, 0, -15);
