@@ -234,18 +234,6 @@ public static class Scenes
 
 	static string[] Convs(string stem, int count) { return Enumerable.Range(0, count).Select(i => stem + i).ToArray(); }
 
-	// A sign or a shrine: no character, a screen for a speech bubble.
-	static GameObject Sign(string name, float x, float z, string convName)
-	{
-		GameObject g = Obj(name, null, x, 1, z);
-		g.AddComponent<SphereCollider>();
-		NPCdialogue d = g.AddComponent<NPCdialogue>();
-		d.sign = true;
-		d.convNames.Add(convName);
-		Obj("screen", g.transform, x, 2, z).AddComponent<DialogueScript>().screen = true;
-		return g;
-	}
-
 	static void Town()
 	{
 		GameManager gm = Manager();
@@ -287,8 +275,15 @@ public static class Scenes
 		skull.outDoor = Obj("SkullDoorExit", null, 0, 0, 50).transform;
 		skull.outCeil = Obj("SkullCeilExit", null, 12, 20, 4).transform;
 		Obj("ZigDoor", null, 40, 2, 0);
-		Sign("Notice", 0, 4, "notice").GetComponent<NPCdialogue>().alwaysPlaySound = Sounds("chime", null);
-		for (int i = 0; i < 9; i++) Sign("Shrine" + i, i * 4, -10, "shrine").AddComponent<Shrine>();
+		for (int i = 0; i < 9; i++) Npc("Shrine" + i, i * 4, -10, "shrine").AddComponent<Shrine>();
+		// A sign: no character, a screen for its speech bubble, and its own sound.
+		GameObject sign = Obj("Notice", null, 0, 1, 4);
+		sign.AddComponent<SphereCollider>();
+		NPCdialogue notice = sign.AddComponent<NPCdialogue>();
+		notice.sign = true;
+		notice.convNames.Add("notice");
+		notice.alwaysPlaySound = Sounds("chime", sign.transform);
+		Obj("screen", sign.transform, 0, 2, 4).AddComponent<DialogueScript>().screen = true;
 
 		GameObject chest = Obj("Chest", null, -4, 0.5f, 0);
 		chest.tag = "chest";
