@@ -30,6 +30,7 @@ public class ServiceTests : Play
 	public void ScarfGoonMugsOnlyWhenTheRollTheTimerAndTheCreditsAllIt()
 	{
 		Load(1);
+		Random.InitState(1);
 		gm.mugRisk = 1000;
 		foreach (var (timer, credits, mugged, risk) in new[] { (10f, 950f, false, 5000f), (30f, 20f, false, 5000f), (30f, 950f, true, 5000f) })
 		{
