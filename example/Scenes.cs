@@ -2,6 +2,7 @@
 // sets in the Inspector, runs the player's input lines and reads what the screen shows.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Assets.Scripts;
 using UnityEngine;
@@ -23,7 +24,8 @@ public static class Scenes
 	}
 
 	// A number runs that many frames; "key NAME" presses a key for the next frame; "click NAME"
-	// clicks a button; "goto NAME" puts the player beside an object; "level N" loads a scene.
+	// clicks a button; "goto NAME" puts the player beside an object; "level N" loads a scene;
+	// "set NAME VALUE" sets a GameManager field as the Inspector would; "quality N" the quality level.
 	public static void Command(string line)
 	{
 		string[] words = line.Trim().Split(' ', 2);
@@ -41,8 +43,12 @@ public static class Scenes
 			GameManager.Instance.player.position = named.transform.position + new Vector3(0.5f, 0, 0);
 		else if (words[0] == "level" && int.TryParse(arg, out int level) && level >= 0 && level <= 1)
 			SceneManager.LoadScene(level);
+		else if (words[0] == "set" && arg.Contains(' ') && typeof(GameManager).GetField(arg.Split(' ')[0]) is System.Reflection.FieldInfo field && new[] { typeof(bool), typeof(int), typeof(float) }.Contains(field.FieldType))
+			field.SetValue(GameManager.Instance, Convert.ChangeType(arg.Split(' ')[1], field.FieldType, CultureInfo.InvariantCulture));
+		else if (words[0] == "quality" && int.TryParse(arg, out int quality))
+			QualitySettings.SetQualityLevel(quality);
 		else if (line.Trim() != "")
-			Console.WriteLine("? " + line + " (a number, key NAME, click NAME, goto NAME or level N)");
+			Console.WriteLine("? " + line + " (a number, key NAME, click NAME, goto NAME, level N, set NAME VALUE or quality N)");
 	}
 
 	// The lines of what the screen shows that changed since the last call.
@@ -73,6 +79,7 @@ public static class Scenes
 			s["vol"] = vol.ToString("F0") + (menu.music.isPlaying ? ", music playing" : "");
 		}
 		GameManager gm = GameManager.Instance;
+		s["screens"] = string.Join(", ", new[] { gm.dialogueCanvas, gm.itemCanvas, gm.invCanvas, gm.chestCanvas }.Where(c => c.enabled).Select(c => c.name).DefaultIfEmpty("none"));
 		if (gm.player == null) return s;
 		s["state"] = gm.curState + (gm.paused ? ", paused" : "");
 		s["says"] = gm.dialText.text;
@@ -93,6 +100,13 @@ public static class Scenes
 		s["chosenAdventurer"] = gm.chosenAdventurer.ToString();
 		s["skull"] = gm.skull.parent != null ? "with " + gm.skull.parent.name : "at " + gm.skull.position;
 		s["achievements"] = string.Join(" ", gm.steamSc.achievements.Where(a => a.achieved).Select(a => a.id));
+		s["time"] = gm.timeNum.ToString("F2");
+		s["townsfolk"] = gm.NPCman.npcList.Count(c => c.gameObject.activeSelf) + " shown of " + gm.NPCman.npcList.Count;
+		s["shop sign"] = GameObject.Find("ShopSign").GetComponent<Text>().text;
+		ShapeGoalTemp goal = GameObject.Find("ShapeGoal").GetComponent<ShapeGoalTemp>();
+		s["shape goal"] = (goal.found ? "found" : "not found") + ", height " + goal.transform.position.y.ToString("F2") + (goal.GetComponent<Light>().enabled ? ", lit, alpha " + goal.GetComponent<Renderer>().material.color.a.ToString("F1") : "");
+		s["ziggurat door"] = "height " + gm.zigDoor.position.y.ToString("F2");
+		s["Rhiande"] = "at " + GameObject.Find("Rhiande").transform.position;
 		return s;
 	}
 
@@ -154,33 +168,43 @@ public static class Scenes
 		gm.steamSc = g.AddComponent<SteamScript>();
 		UIEventHandler ui = g.AddComponent<UIEventHandler>();
 
-		Transform canvas = Obj("Canvas", t).transform;
-		canvas.gameObject.AddComponent<Canvas>();
-		gm.dialText = Label("dialText", canvas);
-		gm.dialButton1 = Btn("dialButton1", canvas, () => ui.TalkButton(0));
-		gm.dialButton2 = Btn("dialButton2", canvas, () => ui.TalkButton(1));
-		gm.dialButton3 = Btn("dialButton3", canvas, () => ui.TalkButton(2));
-		gm.itemPreview = Obj("itemPreview", canvas).AddComponent<Image>();
-		gm.itemName = Label("itemName", canvas);
-		gm.itemText = Label("itemText", canvas);
-		ui.keepButton = Btn("Keep", canvas, ui.KeepButton);
-		ui.eatButton = Btn("Eat", canvas, ui.EatButton);
+		// Each screen under a Canvas of its own, hidden until GameManager shows it.
+		Transform talk = (gm.dialogueCanvas = ScreenCanvas("dialogue", t)).transform;
+		Transform view = (gm.itemCanvas = ScreenCanvas("item view", t)).transform;
+		Transform inv = (gm.invCanvas = ScreenCanvas("inventory", t)).transform;
+		Transform chest = (gm.chestCanvas = ScreenCanvas("chest", t)).transform;
+		gm.dialText = Label("dialText", talk);
+		gm.dialButton1 = Btn("dialButton1", talk, () => ui.TalkButton(0));
+		gm.dialButton2 = Btn("dialButton2", talk, () => ui.TalkButton(1));
+		gm.dialButton3 = Btn("dialButton3", talk, () => ui.TalkButton(2));
+		gm.buyButton = Btn("Buy", talk, null);
+		gm.itemPreview = Obj("itemPreview", view).AddComponent<Image>();
+		gm.itemName = Label("itemName", view);
+		gm.itemText = Label("itemText", view);
+		ui.keepButton = Btn("Keep", view, ui.KeepButton);
+		ui.eatButton = Btn("Eat", view, ui.EatButton);
 		gm.eatButtonText = ui.eatButton.GetComponentInChildren<Text>();
-		ui.incinerateButton = Btn("Burn", canvas, ui.BurnButton);
-		Btn("Drop", canvas, ui.DropButton);
+		ui.incinerateButton = Btn("Burn", view, ui.BurnButton);
+		Btn("Drop", view, ui.DropButton);
 		for (int i = 0; i < 9; i++)
 		{
 			int slot = i;
-			Btn("Inv" + i, canvas, () => ui.InvSelect(slot));
+			Btn("Inv" + i, inv, () => ui.InvSelect(slot));
 		}
 		for (int i = 0; i < 21; i++)
 		{
 			int slot = i;
-			Btn("Chest" + i, canvas, () => ui.ChestToInv(slot));
+			Btn("Chest" + i, chest, () => ui.ChestToInv(slot));
 		}
-		Btn("Close", canvas, ui.CloseInv);
-		gm.buyButton = Btn("Buy", canvas, null);
+		Btn("Close", inv, ui.CloseInv);
 		return gm;
+	}
+
+	static Canvas ScreenCanvas(string name, Transform parent)
+	{
+		Canvas c = Obj(name, parent).AddComponent<Canvas>();
+		c.enabled = false;
+		return c;
 	}
 
 	static void Title()
@@ -290,7 +314,7 @@ public static class Scenes
 		chest.AddComponent<BoxCollider>();
 		Obj("shelf2", null, -6, 0, 0).AddComponent<ShelfScript>();
 		// Items lying about in a row, the quest items among them.
-		int[] lying = { 3, 5, 8, 12, 222, 223, 224, 122, 177, 366, 102, 103, 104, 105, 106, 107, 108, 109, 110 };
+		int[] lying = { 3, 5, 8, 12, 222, 223, 224, 122, 177, 366, 102, 103, 104, 105, 106, 107, 108, 109, 110, 123, 30, 31, 32, 33, 34, 35, 36, 37, 38, 39 };
 		for (int i = 0; i < lying.Length; i++) gm.itemManager.SpawnItem("itemSheet_" + lying[i], new Vector3(-4 - 2 * i, 0, 12));
 
 		Text marquee = Obj("ShopSign", null, 2, 3, -3).AddComponent<Text>();

@@ -17,6 +17,13 @@ public class DialogueScript : MonoBehaviour {
 	public string[] wares;
 	public Text[] prices;
 
+	// Prices the wares for buying; a sign's screen has none.
+	void Start(){
+		if(wares != null){
+			ChangeCost();
+		}
+	}
+
 	void Update(){
 		GameManager gMan = GameManager.Instance;
 		wasTalking = npcd != null && gMan.curState == GameManager.GameState.interacting && gMan.closestItem == npcd.transform;

@@ -61,6 +61,11 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 	public Text itemName;
 	public Text eatButtonText;
 	public Button buyButton;
+	// The town's screens, each under a Canvas of its own: a hidden Canvas takes no clicks.
+	public Canvas dialogueCanvas;
+	public Canvas itemCanvas;
+	public Canvas invCanvas;
+	public Canvas chestCanvas;
 
 	public Transform skull;
 	public Transform zigDoor;
@@ -73,6 +78,9 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		player = Find("Player");
 		skull = Find("Skull");
 		zigDoor = Find("ZigDoor");
+		// The new scene's NPCs look up the reply buttons' labels, which only active buttons give.
+		dialButton2.gameObject.SetActive(true);
+		dialButton3.gameObject.SetActive(true);
 	}
 
 	Transform Find(string objectName){
@@ -81,6 +89,16 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 	}
 
 	void Update(){
+		Act();
+		// Each screen shows in the state that uses it, and none on the title.
+		bool at = currentLevel == 1 && closestItem != null;
+		dialogueCanvas.enabled = at && curState == GameState.interacting && closestItem.GetComponent<NPCdialogue>() != null;
+		itemCanvas.enabled = at && curState == GameState.interacting && closestItem.GetComponent<ItemInfo>() != null;
+		invCanvas.enabled = currentLevel == 1 && curState == GameState.inventoryScreen;
+		chestCanvas.enabled = invCanvas.enabled && at && closestItem.CompareTag("chest");
+	}
+
+	void Act(){
 		if(Input.anyKeyDown){
 			usingGamepad = Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.JoystickButton1);
 		}

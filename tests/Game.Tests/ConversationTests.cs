@@ -48,13 +48,12 @@ public class ConversationTests : Play
 	public void WaresShowAndPricesChangeOnlyWhenTraderModeFlips()
 	{
 		Load(1);
-		Talk("Ulla", 2);
+		Talk("Ulla", 1, 1);
+		Do("key JoystickButton1", "1", "click dialButton1", "1");
 		NPCdialogue ulla = Get<NPCdialogue>("Ulla");
 		DialogueScript d = ulla.dialoguer;
 		Assert.True(d.waresPanel.activeSelf);
-		Assert.Equal(0, ulla.currentNode);
 		Assert.Equal(new[] { "10", "4" }, d.prices.Select(p => p.text));
-		Do("key JoystickButton1", "1", "click dialButton1", "1", "click dialButton1", "1", "click dialButton1", "1");
 		Assert.Equal(1, ulla.currentNode);
 		Assert.Equal("Buy", EventSystem.current.currentSelectedGameObject.name);
 		Do("click dialButton2", "1");
@@ -66,6 +65,12 @@ public class ConversationTests : Play
 		Do("click dialButton1", "1");
 		Assert.Equal("10", d.prices[0].text);
 		Assert.Equal(1, ulla.currentNode);
+		d.prices[0].text = "unchanged";
+		Do("click dialButton3", "1");
+		Talk("Ulla", 2);
+		Assert.True(d.waresPanel.activeSelf);
+		Assert.Equal(0, ulla.currentNode);
+		Assert.Equal("10", d.prices[0].text);
 	}
 
 	[Fact]

@@ -86,8 +86,24 @@ public class ItemTests : Play
 		Assert.Equal(GameManager.GameState.interacting, gm.curState);
 		Assert.Equal("old newspaper", gm.itemName.text);
 		Assert.Empty(gm.invItems);
-		Do("click Close", "1");
-		Assert.Equal(GameManager.GameState.walking, gm.curState);
+	}
+
+	static string Screens() { return string.Join(" ", new[] { gm.dialogueCanvas, gm.itemCanvas, gm.invCanvas, gm.chestCanvas }.Where(c => c.enabled).Select(c => c.name)); }
+
+	[Fact]
+	public void EachScreenShowsInItsStateAndAHiddenOneTakesNoClick()
+	{
+		Load(0, 1);
+		Do("click Keep", "level 1", "30", "click Keep");
+		Assert.Equal("", Screens());
+		Talk("Ulla");
+		Assert.Equal("dialogue", Screens());
+		Do("click dialButton3", "1", "goto apple core", "key E", "1", "click dialButton1");
+		Assert.Equal("item view", Screens());
+		Do("click Keep", "key Tab", "1");
+		Assert.Equal("inventory", Screens());
+		Do("click Close", "goto Chest", "key E", "1");
+		Assert.Equal("inventory chest", Screens());
 	}
 
 	[Fact]

@@ -145,5 +145,7 @@ public class QuestTests : Play
 		foreach (string who in quest) Talk(who, 1);
 		Do("level 1", "30");
 		Assert.All(quest, who => Assert.Equal(1, Get<NPCdialogue>(who).currentConv));
+		Talk("Historian");
+		Assert.Equal("Bring me the three tablet pieces. | I will", Says + " | " + string.Join(" | ", new[] { gm.dialButton1, gm.dialButton2, gm.dialButton3 }.Where(b => b.gameObject.activeSelf).Select(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text)));
 	}
 }

@@ -63,7 +63,7 @@ public class ServiceTests : Play
 			Assert.Equal(GameManager.GameState.walking, gm.curState);
 			Do("1");
 			Assert.Equal(lends, gm.curState == GameManager.GameState.interacting && gm.itemName.text == "loan chit");
-			if (lends) Do("click Keep", "1");
+			if (lends) Do("1", "click Keep", "1");
 		}
 		Assert.Equal(3, gm.invItems.Count);
 	}

@@ -55,7 +55,8 @@ public class TitleTests : Play
 	public void StartShowsTheLoadingScreenAndFadesTheMusicOut()
 	{
 		Load(0, 450);
-		Do("click Start", "60");
+		Do("click Start", "60", "click Hint");
+		Assert.False(Shown("hintScreenHolder"));
 		Assert.False(Shown("bebPanel"));
 		Assert.True(Menu.lc.enabled);
 		Assert.False(Menu.GetComponent<Canvas>().enabled);
