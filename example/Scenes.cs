@@ -60,6 +60,13 @@ public static class Scenes
 		return changed;
 	}
 
+	// The town's screens that GameManager shows now.
+	public static string Screens()
+	{
+		GameManager gm = GameManager.Instance;
+		return string.Join(", ", new[] { gm.dialogueCanvas, gm.itemCanvas, gm.invCanvas, gm.chestCanvas }.Where(c => c.enabled).Select(c => c.name).DefaultIfEmpty("none"));
+	}
+
 	static Dictionary<string, string> Screen()
 	{
 		Dictionary<string, string> s = new Dictionary<string, string>();
@@ -79,7 +86,7 @@ public static class Scenes
 			s["vol"] = vol.ToString("F0") + (menu.music.isPlaying ? ", music playing" : "");
 		}
 		GameManager gm = GameManager.Instance;
-		s["screens"] = string.Join(", ", new[] { gm.dialogueCanvas, gm.itemCanvas, gm.invCanvas, gm.chestCanvas }.Where(c => c.enabled).Select(c => c.name).DefaultIfEmpty("none"));
+		s["screens"] = Screens();
 		if (gm.player == null) return s;
 		s["state"] = gm.curState + (gm.paused ? ", paused" : "");
 		s["says"] = gm.dialText.text;

@@ -88,22 +88,20 @@ public class ItemTests : Play
 		Assert.Empty(gm.invItems);
 	}
 
-	static string Screens() { return string.Join(" ", new[] { gm.dialogueCanvas, gm.itemCanvas, gm.invCanvas, gm.chestCanvas }.Where(c => c.enabled).Select(c => c.name)); }
-
 	[Fact]
 	public void EachScreenShowsInItsStateAndAHiddenOneTakesNoClick()
 	{
 		Load(0, 1);
 		Do("click Keep", "level 1", "30", "click Keep");
-		Assert.Equal("", Screens());
+		Assert.Equal("none", Scenes.Screens());
 		Talk("Ulla");
-		Assert.Equal("dialogue", Screens());
+		Assert.Equal("dialogue", Scenes.Screens());
 		Do("click dialButton3", "1", "goto apple core", "key E", "1", "click dialButton1");
-		Assert.Equal("item view", Screens());
+		Assert.Equal("item view", Scenes.Screens());
 		Do("click Keep", "key Tab", "1");
-		Assert.Equal("inventory", Screens());
+		Assert.Equal("inventory", Scenes.Screens());
 		Do("click Close", "goto Chest", "key E", "1");
-		Assert.Equal("inventory chest", Screens());
+		Assert.Equal("inventory, chest", Scenes.Screens());
 	}
 
 	[Fact]

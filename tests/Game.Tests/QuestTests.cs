@@ -146,6 +146,8 @@ public class QuestTests : Play
 		Do("level 1", "30");
 		Assert.All(quest, who => Assert.Equal(1, Get<NPCdialogue>(who).currentConv));
 		Talk("Historian");
-		Assert.Equal("Bring me the three tablet pieces. | I will", Says + " | " + string.Join(" | ", new[] { gm.dialButton1, gm.dialButton2, gm.dialButton3 }.Where(b => b.gameObject.activeSelf).Select(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text)));
+		Assert.Equal("Bring me the three tablet pieces.", Says);
+		Assert.Equal("I will", gm.dialButton1.GetComponentInChildren<UnityEngine.UI.Text>().text);
+		Assert.False(Shown("dialButton2") || Shown("dialButton3"));
 	}
 }
