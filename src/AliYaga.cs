@@ -29,7 +29,7 @@ public class AliYaga : ScriptableDialogue {
 		// 366 to 372.
 		if (CheckItem("itemSheet_366") || CheckItem("itemSheet_367") || CheckItem("itemSheet_368") || CheckItem("itemSheet_369") || CheckItem("itemSheet_370") || CheckItem("itemSheet_371") || CheckItem("itemSheet_372")) {
 			// Once the conversation has moved past 2, it is never pulled back.
-			if (GetComponent<NPCdialogue>().currentConv != 3 && GameManager.Instance.questProgress == 1) {
+			if (GetComponent<NPCdialogue>().currentConv < 3 && GameManager.Instance.questProgress == 1) {
 				GetComponent<NPCdialogue>().currentConv = 2;
 				GetComponent<NPCdialogue>().LoadConversation();
 				GetComponent<NPCdialogue>().UpdateText();

@@ -13,7 +13,10 @@ public class HideOnGameStart : MonoBehaviour
 
     void Start()
     {
-        HideChildren(transform);
+        if (hide)
+        {
+            HideChildren(transform);
+        }
     }
 
     void HideChildren(Transform parent)

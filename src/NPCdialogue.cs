@@ -199,6 +199,7 @@ public class NPCdialogue : MonoBehaviour {
 
 			if(gMan.paused && dialoguer != null && dialoguer.wasTalking){
 				dialoguer.Leave();
+				wasTalking = false;
 			}
 		}
 	}
@@ -233,7 +234,7 @@ public class NPCdialogue : MonoBehaviour {
 	/// ChangeCost runs only when the trader flag flips.
 	/// </summary>
 	public void Talk(int buttonNum){
-		if(sd != null){
+		if(sd != null && buttonNum != -1){
 			sd.TalkAction(nodes[currentNode].nodeLinks[buttonNum]);
 		}
 		if(buttonNum == -1){

@@ -50,9 +50,9 @@ public class Necresse : ScriptableDialogue {
 	
 	public override void EnterAction () {
 		GameManager.Instance.qRhiande = true;
-		// All nine items, 102 to 110, are needed. They may be in the inventory or the chest, and
-		// none are taken.
-		if(CheckItem("itemSheet_102") && CheckItem("itemSheet_103") && CheckItem("itemSheet_104") && CheckItem("itemSheet_105") && CheckItem("itemSheet_106") && CheckItem("itemSheet_107") && CheckItem("itemSheet_108") && CheckItem("itemSheet_109") && CheckItem("itemSheet_110")) {
+		// Before conversation 3, all nine items, 102 to 110, are needed. They may be in the inventory
+		// or the chest, and none are taken.
+		if(GetComponent<NPCdialogue>().currentConv < 3 && CheckItem("itemSheet_102") && CheckItem("itemSheet_103") && CheckItem("itemSheet_104") && CheckItem("itemSheet_105") && CheckItem("itemSheet_106") && CheckItem("itemSheet_107") && CheckItem("itemSheet_108") && CheckItem("itemSheet_109") && CheckItem("itemSheet_110")) {
 			GetComponent<NPCdialogue>().currentConv = 2;
 			GetComponent<NPCdialogue>().LoadConversation();
 			GetComponent<NPCdialogue>().UpdateText();

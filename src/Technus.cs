@@ -19,7 +19,7 @@ public class Technus : ScriptableDialogue {
 	
 	public override void EnterAction () {
 		// Needs itemSheet_177 and questProgress 1. Conversation 3 is never reset to 2.
-		if (CheckItem("itemSheet_177") && GetComponent<NPCdialogue>().currentConv != 3 && GameManager.Instance.questProgress == 1 ) {
+		if (CheckItem("itemSheet_177") && GetComponent<NPCdialogue>().currentConv < 3 && GameManager.Instance.questProgress == 1 ) {
 			GetComponent<NPCdialogue>().currentConv = 2;
 			GetComponent<NPCdialogue>().LoadConversation();
 			GetComponent<NPCdialogue>().UpdateText();

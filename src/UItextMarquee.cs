@@ -25,7 +25,7 @@ public class UItextMarquee : MonoBehaviour {
 		// Grab the original value of the text.
 		originalString = display.text;
 		
-		timer = Random.Range(0, 1);
+		timer = Random.Range(0f, 1f);
 	}
 	
 	/// <summary>

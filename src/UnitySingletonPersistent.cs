@@ -37,13 +37,13 @@ public class UnitySingletonPersistent<T> : MonoBehaviour where T : Component
         //this makes sure that our singleton object is persistent across the loading of scenes
         DontDestroyOnLoad(gameObject);
 
-        // Keeps whichever instance is already registered. Any object that wakes while one is set
+        // Keeps whichever instance is already registered. Any other object that wakes while one is set
         // destroys its whole GameObject, including its other components.
         if (UnitySingletonPersistent<T>._instance == null)
         {
             UnitySingletonPersistent<T>._instance = this as T;
         }
-        else
+        else if (UnitySingletonPersistent<T>._instance != this)
         {
             //if we already have an instance when we awake, just destroy the new instance. There can be only one!
             Destroy(gameObject);

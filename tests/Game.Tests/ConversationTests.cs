@@ -32,7 +32,9 @@ public class ConversationTests : Play
 		Assert.Equal("The bus runs late tonight.", Says);
 		Assert.False(Shown("dialButton3"));
 		Assert.Equal(1, Get<Character>("Ulla").aud.sounds.Sum(s => s.playCount));
-		Do("click dialButton1", "1", "click dialButton3", "1");
+		Get<NPCdialogue>("Ulla").Talk(-1);
+		Assert.Equal("Morning! Fine day for the market.", Says);
+		Do("click dialButton1", "1", "click dialButton1", "1", "click dialButton3", "1");
 		Assert.Equal(GameManager.GameState.walking, gm.curState);
 		Assert.Equal(1, counter.entered);
 		Talk("Ulla", 3);
@@ -42,6 +44,9 @@ public class ConversationTests : Play
 		Do("key Escape", "1");
 		Assert.True(gm.paused);
 		Assert.Equal(GameManager.GameState.walking, gm.curState);
+		Do("key Escape", "1");
+		Talk("Ulla");
+		Assert.Equal(4, counter.entered);
 	}
 
 	[Fact]

@@ -80,7 +80,6 @@ public class QuestTests : Play
 		Assert.Equal(new Vector3(-85.9f, 16.041f, -80f), rhiande.transform.position);
 
 		gm.timeNum = 0.7f;
-		gm.chestItems.Clear();
 		Transform door = GameObject.Find("ZigDoor").transform;
 		Vector3 shut = door.position;
 		Do("1");

@@ -1,5 +1,6 @@
 using Assets.Scripts;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -24,6 +25,12 @@ public class TownTests : Play
 		Host.Reset();
 		Assert.NotSame(first, GameManager.Instance);
 		Assert.NotNull(GameManager.Instance);
+
+		// The town read its manager before the manager's own Awake, as a script waking first would.
+		Host.Reset();
+		Host.Scene(1, () => { typeof(Scenes).GetMethod("Town", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null); first = gm; });
+		Do("level 1", "30");
+		Assert.Same(first, Object.FindObjectOfType(typeof(GameManager)));
 	}
 
 	[Theory]
@@ -95,6 +102,7 @@ public class TownTests : Play
 	[Fact]
 	public void MarqueeScrollsNearThePlayerAndShowsWholeInAConversation()
 	{
+		Random.InitState(1);
 		Load(1, 0);
 		Text sign = Get<Text>("ShopSign");
 		Do("90");

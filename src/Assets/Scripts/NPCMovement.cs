@@ -29,7 +29,10 @@ namespace Assets.Scripts
                         tclosest = c.transform;
                     }
                 }
-                mCurrentNodeToTravelTo = (PathNodeScript)tclosest.GetComponent<PathNodeScript>();
+                if (tclosest != null)
+                {
+                    mCurrentNodeToTravelTo = (PathNodeScript)tclosest.GetComponent<PathNodeScript>();
+                }
             }
         }
 
@@ -38,7 +41,7 @@ namespace Assets.Scripts
         void Update()
         {
             // Vector3 != is approximate, so the loop stops once the NPC is within a tiny distance.
-            if (this.transform.position != mCurrentNodeToTravelTo.transform.position)
+            if (mCurrentNodeToTravelTo != null && this.transform.position != mCurrentNodeToTravelTo.transform.position)
             {
                 // Moves a fixed fraction of the remaining gap each frame, slowing near the node.
                 // With speed 2 at 60 fps that is about 3.3% per frame.
