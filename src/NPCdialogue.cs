@@ -68,11 +68,11 @@ public class NPCdialogue : MonoBehaviour {
 
 		dialogueText = gMan.dialText;
 		button1 = gMan.dialButton1;
-		b1Text = (button1.GetComponentInChildren<Text>());
+		b1Text = button1.GetComponentInChildren<Text>();
 		button2 = gMan.dialButton2;
-		b2Text = (button2.GetComponentInChildren<Text>());
+		b2Text = button2.GetComponentInChildren<Text>();
 		button3 = gMan.dialButton3;
-		b3Text = (button3.GetComponentInChildren<Text>());
+		b3Text = button3.GetComponentInChildren<Text>();
 		// Signs may have no Character, so c can stay null.
 		if(GetComponent<Character>() != null){
 			c = GetComponentInChildren<Character>();

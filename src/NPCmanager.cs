@@ -140,7 +140,7 @@ public class NPCmanager : MonoBehaviour {
 		Character chara;
 		Transform trs;
 
-		trs = Instantiate(NPCprefab, spawnPos, Quaternion.Euler(new Vector3(0, Random.Range(0f, 360f), 0))) as Transform;
+		trs = Instantiate(NPCprefab, spawnPos, Quaternion.Euler(new Vector3(0, Random.Range(0f, 360f), 0)));
 
 		chara = trs.GetComponent<Character>();
 		// NPCdialogue reaches dialoguerPrefab through npcMan.

@@ -31,7 +31,7 @@ namespace Assets.Scripts
                 }
                 if (tclosest != null)
                 {
-                    mCurrentNodeToTravelTo = (PathNodeScript)tclosest.GetComponent<PathNodeScript>();
+                    mCurrentNodeToTravelTo = tclosest.GetComponent<PathNodeScript>();
                 }
             }
         }
