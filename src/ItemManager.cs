@@ -178,7 +178,7 @@ public class ItemManager : MonoBehaviour {
 	}
 
 	public Transform SpawnItem(string filename, Vector3 pos, bool give = false, bool inv=false, bool wild = true, bool chest = false){
-		Sprite spriteToUse = new Sprite();
+		Sprite spriteToUse;
 		// A name starting with "itemSheet" picks a sprite directly by the number after the tenth
 		// character. Any other name must be a key loaded by Initialize.
 		if(filename.Length >= 9 && filename.Substring(0, 9) == "itemSheet"){
@@ -232,11 +232,7 @@ public class ItemManager : MonoBehaviour {
 	/// is re-initialized.
 	/// </summary>
 	public void Replace(ItemInfo itm, string filename){
-		string index = filename;
-
-		Sprite spriteToUse = null;
-
-		spriteToUse = Resources.LoadAll<Sprite>("itemSheet")[int.Parse(index.Substring(10))];
+		Sprite spriteToUse = Resources.LoadAll<Sprite>("itemSheet")[int.Parse(filename.Substring(10))];
 
 		itm.GetComponent<SpriteRenderer>().sprite = spriteToUse;
 		itm.InitializeTrashInfo();

@@ -98,8 +98,6 @@ public class NPCmanager : MonoBehaviour {
 	}
 
 	void Update(){
-		Vector3 randPos = Vector3.zero;
-		Vector3 charaSpawnPos = randPos;
 		// Slash cycles the view: 0 shows all NPCs, 1 hides the first max×points/5 listed, 2 hides
 		// all. For example, 35 × 10 points / 5 hides 70. That count is based on the maximum, not
 		// on how many actually spawned.

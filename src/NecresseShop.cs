@@ -9,8 +9,7 @@ public class NecresseShop : ScriptableDialogue {
 	/// </summary>
 	void Update () {
 		
-		int a = GetComponent<NPCdialogue>().currentNode;
-		if (a == 4 && fortune == false) {
+		if (GetComponent<NPCdialogue>().currentNode == 4 && fortune == false) {
 			fortune = true;
 			// A credit is charged only when the balance is above 1.1.
 			if(GameManager.Instance.municipalCredits > 1.1f) {		
@@ -63,8 +62,7 @@ public class NecresseShop : ScriptableDialogue {
 
 			// This runs after GoToNode, so "#l" is replaced in the new node's text with luck
 			// rounded to an int.
-			string temp = GetComponent<NPCdialogue>().dialogueText.text;
-			GetComponent<NPCdialogue>().dialogueText.text = temp.Replace("#l", Mathf.RoundToInt(GameManager.Instance.luck).ToString());
+			GetComponent<NPCdialogue>().dialogueText.text = GetComponent<NPCdialogue>().dialogueText.text.Replace("#l", Mathf.RoundToInt(GameManager.Instance.luck).ToString());
 		}
 	}
 	

@@ -20,9 +20,8 @@ public class Perv : ScriptableDialogue {
 	
 	public override void EnterAction () {
 		GameManager.Instance.qSlimy = true;
-		// itemSheet_122 also appears in the rand list. This check runs first, so holding it goes
-		// to conversation 3 rather than 2.
-		int v = 122;
+		// itemSheet_122 also appears in the rand list. The conversation 3 check below runs first,
+		// so holding it goes to conversation 3 rather than 2.
 			bool rand = false;
 			if (CheckItem("itemSheet_1") || CheckItem("itemSheet_122") || CheckItem("itemSheet_123") || CheckItem("itemSheet_165") || CheckItem("itemSheet_178") || CheckItem("itemSheet_235") || CheckItem("itemSheet_275")) {
 				rand = true;
@@ -30,12 +29,12 @@ public class Perv : ScriptableDialogue {
 			
 		// Conversation 3 takes the item and makes the character permanently asleep and
 		// uninteractable.
-		if (CheckItem("itemSheet_" + v) && GetComponent<NPCdialogue>().currentConv != 3) {
+		if (CheckItem("itemSheet_122") && GetComponent<NPCdialogue>().currentConv != 3) {
 
 			GetComponent<NPCdialogue>().currentConv = 3;
 			GetComponent<NPCdialogue>().LoadConversation();
 			GetComponent<NPCdialogue>().UpdateText();
-			GameManager.Instance.RemoveFromInvChest("itemSheet_" + v);
+			GameManager.Instance.RemoveFromInvChest("itemSheet_122");
 			GetComponent<Character>().wakeTime = 2000;
 			GetComponent<Collider>().enabled = false;
 			GetComponent<Character>().interactable = false;
