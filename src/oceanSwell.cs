@@ -16,11 +16,11 @@ public class oceanSwell : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        Vector3 targeT;
+        Vector3 target;
         // Non-movable objects never read the parent, so only movable ones need one.
         if (!movable || transform.parent.position.y > -0.5f)
         {
-            targeT = new Vector3(
+            target = new Vector3(
             transform.position.x,
             Mathf.Lerp(startPos.y, startPos.y + height, ((Mathf.Sin(Time.time * period) / 2f) + 0.5f)),
             transform.position.z);
@@ -28,17 +28,17 @@ public class oceanSwell : MonoBehaviour {
         else
         {
             // The sunk target also snaps x and z back to the start position.
-            targeT = startPos - new Vector3(0, 5, 0);
+            target = startPos - new Vector3(0, 5, 0);
         }
 
         if (movable)
         {
             // Eases so sinking and resurfacing are gradual.
-            transform.position = Vector3.Lerp(transform.position, targeT, Time.deltaTime * 2);
+            transform.position = Vector3.Lerp(transform.position, target, Time.deltaTime * 2);
         }
         else
         {
-            transform.position = targeT;
+            transform.position = target;
         }
 
 	}
